@@ -1,0 +1,669 @@
+using System.Drawing;
+using System.Resources;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.VisualBasic;
+using System;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.Drawing.Text;
+using System.Runtime.CompilerServices;
+
+namespace OfficeMenu{
+    /// <summary>
+	/// OfficeMenu の概要の説明です。
+	/// </summary>
+
+	public class OfficeMenu : MainMenu {
+
+        /// <summary>
+        /// One delegate type serves every menu event; each event below keeps its own private field,
+        /// and Menu_Click picks which one to raise.
+        /// </summary>
+        public delegate void ClickEventHandler(System.Object sender, System.EventArgs e);
+
+        private ClickEventHandler FileOpen_ClickEvent;
+        private ClickEventHandler EditCopy_ClickEvent;
+        private ClickEventHandler EditCut_ClickEvent;
+        private ClickEventHandler FileClose_ClickEvent;
+        private ClickEventHandler EditPaste_ClickEvent;
+        private ClickEventHandler FileOverSave_ClickEvent;
+        private ClickEventHandler EditDelete_ClickEvent;
+        private ClickEventHandler FileSave_ClickEvent;
+        private ClickEventHandler FileNew_ClickEvent;
+        private ClickEventHandler FileQuit_ClickEvent;
+        private ClickEventHandler File_ClickEvent;
+        private ClickEventHandler Edit_ClickEvent;
+
+        /// <summary>
+        /// Add and remove are synchronized on the instance, so subscribers on other threads cannot
+        /// lose a combine or remove. The same pattern repeats for every event below.
+        /// </summary>
+        public event ClickEventHandler EditPaste_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                EditPaste_ClickEvent = (ClickEventHandler)Delegate.Combine(EditPaste_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                EditPaste_ClickEvent = (ClickEventHandler)Delegate.Remove(EditPaste_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler EditCopy_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                EditCopy_ClickEvent = (ClickEventHandler)Delegate.Combine(EditCopy_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                EditCopy_ClickEvent = (ClickEventHandler)Delegate.Remove(EditCopy_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler EditDelete_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                EditDelete_ClickEvent = (ClickEventHandler)Delegate.Combine(EditDelete_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                EditDelete_ClickEvent = (ClickEventHandler)Delegate.Remove(EditDelete_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler EditCut_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                EditCut_ClickEvent = (ClickEventHandler)Delegate.Combine(EditCut_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                EditCut_ClickEvent = (ClickEventHandler)Delegate.Remove(EditCut_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler File_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                File_ClickEvent = (ClickEventHandler)Delegate.Combine(File_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                File_ClickEvent = (ClickEventHandler)Delegate.Remove(File_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler Edit_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                Edit_ClickEvent = (ClickEventHandler)Delegate.Combine(Edit_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                Edit_ClickEvent = (ClickEventHandler)Delegate.Remove(Edit_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler FileNew_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                FileNew_ClickEvent = (ClickEventHandler)Delegate.Combine(FileNew_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                FileNew_ClickEvent = (ClickEventHandler)Delegate.Remove(FileNew_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler FileOpen_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                FileOpen_ClickEvent = (ClickEventHandler)Delegate.Combine(FileOpen_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                FileOpen_ClickEvent = (ClickEventHandler)Delegate.Remove(FileOpen_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler FileQuit_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                FileQuit_ClickEvent = (ClickEventHandler)Delegate.Combine(FileQuit_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                FileQuit_ClickEvent = (ClickEventHandler)Delegate.Remove(FileQuit_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler FileClose_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                FileClose_ClickEvent = (ClickEventHandler)Delegate.Combine(FileClose_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                FileClose_ClickEvent = (ClickEventHandler)Delegate.Remove(FileClose_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler FileOverSave_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                FileOverSave_ClickEvent = (ClickEventHandler)Delegate.Combine(FileOverSave_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                FileOverSave_ClickEvent = (ClickEventHandler)Delegate.Remove(FileOverSave_ClickEvent, value);
+            }
+        }
+
+        public event ClickEventHandler FileSave_Click
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+                FileSave_ClickEvent = (ClickEventHandler)Delegate.Combine(FileSave_ClickEvent, value);
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+                FileSave_ClickEvent = (ClickEventHandler)Delegate.Remove(FileSave_ClickEvent, value);
+            }
+        }
+        
+        public OfficeMenu()
+	    {
+
+            SetInitialMenuItem();
+        }
+
+        /// <summary>
+        /// The order of Add calls fixes the order on screen. Items without an icon still get the
+        /// margin drawn, but their icon slot stays empty.
+        /// </summary>
+        private void SetInitialMenuItem()
+       {
+          
+          ImageMenuItem fImageMenu, fEditMenu;
+          Icon fIcon;
+
+          // イメージリソースマネージャのコンストラクタ
+          ResourceManager fImg = new ResourceManager("OfficeMenu.Image",this.GetType().Assembly);  
+
+          //ファイルメニューの設定
+          fImageMenu = new ImageMenuItem("ファイル(&F)");
+          MenuItems.Add(fImageMenu);
+
+          //編集メニューの設定
+          fEditMenu = new ImageMenuItem("編集(&E)");
+          MenuItems.Add(fEditMenu);
+
+          //ファイルメニュー内設定
+
+          //新規作成
+          fIcon = ((Icon)fImg.GetObject("New")); 
+          // GetObject returns null when the resource name is missing, and ToBitmap would then
+          // throw a NullReferenceException, so every named icon must exist in the OfficeMenu.Image
+          // resources.
+          fImageMenu.MenuItems.Add(new ImageMenuItem("新規作成(&N)",new EventHandler(Menu_Click),Shortcut.CtrlN,fIcon.ToBitmap()));  //最初のアクセスキーが&Nとなる
+          
+          //開く
+          fIcon = ((Icon)fImg.GetObject("Open"));
+          fImageMenu.MenuItems.Add(new ImageMenuItem("開く(&O)...",new EventHandler(Menu_Click),Shortcut.CtrlO,fIcon.ToBitmap()));
+          
+          //閉じる
+          fImageMenu.MenuItems.Add(new ImageMenuItem("閉じる(&C)",new EventHandler(Menu_Click)));
+
+          //「-」線
+          fImageMenu.MenuItems.Add(new ImageMenuItem("-"));
+
+          //上書き保存
+          fIcon = ((Icon)fImg.GetObject("Save"));
+          fImageMenu.MenuItems.Add(new ImageMenuItem("上書き保存(&S)...",new EventHandler(Menu_Click),Shortcut.CtrlS,fIcon.ToBitmap()));
+           
+          //名前を付けて保存
+          fImageMenu.MenuItems.Add(new ImageMenuItem("名前を付けて保存(&A)...",new EventHandler(Menu_Click)));
+
+          //「-」
+          fImageMenu.MenuItems.Add(new ImageMenuItem("-"));
+
+
+          //終了
+          fImageMenu.MenuItems.Add(new ImageMenuItem("終了(&X)",new EventHandler(Menu_Click)));
+         
+          //編集メニュー内
+          
+          //切り取り
+          fIcon = ((Icon)fImg.GetObject("Cut"));
+          fEditMenu.MenuItems.Add(new ImageMenuItem("切り取り(&T)",new EventHandler(Menu_Click),Shortcut.CtrlX,fIcon.ToBitmap()));
+           
+          //コピー
+          fIcon = ((Icon)fImg.GetObject("Copy"));
+          fEditMenu.MenuItems.Add(new ImageMenuItem("コピー(&C)",new EventHandler(Menu_Click),Shortcut.CtrlC,fIcon.ToBitmap()));
+
+          //貼り付け
+          fIcon = ((Icon)fImg.GetObject("Paste"));
+          fEditMenu.MenuItems.Add(new ImageMenuItem("貼り付け(&P)",new EventHandler(Menu_Click),Shortcut.CtrlV,fIcon.ToBitmap()));
+
+          //「−」
+          fEditMenu.MenuItems.Add(new ImageMenuItem("-"));
+
+          //削除
+          fEditMenu.MenuItems.Add(new ImageMenuItem("削除(&D)",new EventHandler(Menu_Click),Shortcut.Del));
+
+       }
+        
+      // EventHandlerで呼び出される共通処理
+      private void Menu_Click(System.Object sender,EventArgs e)
+      {
+          // Dispatch goes by the displayed text, so renaming an item here means changing its case
+          // label too, or the click is silently ignored. Two items with the same text would raise
+          // the same event.
+          ImageMenuItem objMenuItem = (ImageMenuItem)sender;
+
+          string strMenuText = objMenuItem.Text;
+
+          //ユーザーが指定したメニューによって、処理を呼び出す
+          switch(strMenuText){
+             // The top-level File and Edit items are built without a handler, so these two cases
+             // are never reached through Menu_Click as built.
+             case "ファイル(&F)":
+                 if(File_ClickEvent != null)
+                 {
+                     // A null check before invoking avoids a NullReferenceException when no one
+                     // has subscribed; with no subscriber the click simply does nothing.
+                     File_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "新規作成(&N)":
+                 if(FileNew_ClickEvent != null)
+                 {
+                     FileNew_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "開く(&O)...":
+                 if(FileOpen_ClickEvent != null)
+                 {
+                     FileOpen_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "閉じる(&C)":
+                 if(FileClose_ClickEvent != null)
+                 {
+                     FileClose_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "上書き保存(&S)...":
+                 if(FileOverSave_ClickEvent != null)
+                 {
+                     FileOverSave_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "名前を付けて保存(&A)...":
+                 if(FileSave_ClickEvent != null)
+                 {
+                     FileSave_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "終了(&X)":
+                 if(FileQuit_ClickEvent != null)
+                 {
+                     FileQuit_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "編集(&E)":
+                 if(Edit_ClickEvent != null)
+                 {
+                     Edit_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "切り取り(&T)":
+                 if(EditCut_ClickEvent != null)
+                 {
+                     EditCut_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "コピー(&C)":
+                 if(EditCopy_ClickEvent != null)
+                 {
+                     EditCopy_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "貼り付け(&P)":
+                 if(EditPaste_ClickEvent != null)
+                 {
+                     EditPaste_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+
+             case "削除(&D)":
+                 if(EditDelete_ClickEvent != null)
+                 {
+                     EditDelete_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                 }
+                 break;
+          }
+      }
+    } 
+   
+   /// <summary>
+   /// Owner-drawn menu item: it measures and paints its own text, shortcut, icon, margin and
+   /// highlight. A "-" item skips owner drawing so Windows draws the separator line.
+   /// </summary>
+   public class ImageMenuItem : MenuItem
+   {
+
+        protected float sinOffset;
+        protected float[] sinDat;
+        protected StringFormat format;
+        protected Font mFont;
+        protected Image mImage;
+    
+        public Image Image
+        {
+            get{ return mImage; }
+            set{ mImage = value; }
+        }
+
+        public ImageMenuItem()
+        {
+            // With no shortcut text, the tab stop at 100 has nothing after it to align. In the
+            // shortcut text is placed 100 units past the start of the label, so labels longer than
+            // that push the shortcut further right.
+            this.sinOffset = 100.0F;
+            float[] fArray1 = new float[1];
+            fArray1[0] = 0f;
+            this.sinDat = fArray1;
+            this.format = new StringFormat();
+            this.mFont = SystemInformation.MenuFont;
+
+            this.SetFormat();
+        }
+
+        public ImageMenuItem(string Text) : base(Text)
+        {
+            this.sinOffset = 100.0F;
+            float[] fArray1 = new float[1];
+            fArray1[0] = 0f;
+            this.sinDat = fArray1;
+            this.format = new StringFormat();
+            this.mFont = SystemInformation.MenuFont;
+    
+
+            // Separators are left with system drawing; giving them OwnerDraw would make them
+            // render as text "-".
+            if(Text != "-"){
+              this.SetFormat();  
+            }
+            
+        }
+        
+        public ImageMenuItem(string Text,EventHandler EventHandler) : base(Text,EventHandler)
+        {
+            this.sinOffset = 100.0F;
+            float[] fArray1 = new float[1];
+            fArray1[0] = 0f;
+            this.sinDat = fArray1;
+            this.format = new StringFormat();
+            this.mFont = SystemInformation.MenuFont;
+            this.SetFormat();
+            
+        }
+        public ImageMenuItem(string Text, EventHandler EventHandler,Shortcut ShortCut) : base(Text, EventHandler, ShortCut)
+        {
+            this.sinOffset = 100.0F;
+            float[] fArray1 = new float[1];
+            fArray1[0] = 0f;
+            this.sinDat = fArray1;
+            this.format = new StringFormat();
+            this.mFont = SystemInformation.MenuFont;
+
+            this.SetFormat();
+
+        }
+        public ImageMenuItem(string Text, EventHandler EventHandler, Shortcut ShortCut, Image Image) : base(Text,EventHandler,ShortCut)
+        {
+            this.sinOffset = 100.0F;
+            float[] fArray1 = new float[1];
+            fArray1[0] = 0f;
+            this.sinDat = fArray1;
+            this.format = new StringFormat();
+            this.mFont = SystemInformation.MenuFont;
+            
+            this.mImage = Image;
+            this.SetFormat();
+            
+
+        }
+
+        protected void SetFormat()
+     {
+         this.format.SetTabStops(this.sinOffset, this.sinDat);
+         this.format.HotkeyPrefix = HotkeyPrefix.Show;
+         this.OwnerDraw = true;
+     }
+
+      protected override void OnMeasureItem(MeasureItemEventArgs e)
+      {
+          base.OnMeasureItem(e);
+            int num2;
+            string str1;
+            
+            str1 = this.Text;
+
+            // This mirrors the text built in OnDrawItem; the two must stay identical or the
+            // measured width will not match what is drawn.
+            if(this.ShowShortcut & !(this.Shortcut == Shortcut.None)){
+                str1 = str1 + "\t" + this.Shortcut.ToString();
+            }
+
+            e.ItemHeight = SystemInformation.MenuHeight;
+            
+            // Int32.MaxValue as layout width means no wrapping. The width covers only the text,
+            // not the 22-pixel icon margin added when drawing, so long entries can run close to
+            // the right edge.
+            num2 = (int)Math.Round((double)e.Graphics.MeasureString(str1, this.mFont, 0x7fffffff, this.format).Width);
+            e.ItemWidth = num2;
+      }
+
+     protected override void OnDrawItem(System.Windows.Forms.DrawItemEventArgs e)
+     {
+         base.OnDrawItem(e);
+         
+            Brush brush1;                       //メニューの背景色
+            Brush brush2;                       //メニュー文字色
+            int num1;                           //文字の左端(メニューの左端位置)
+            string str1;                        //メニュー名
+            int num4;                           //文字数による数値
+            Pen mPen;                           //線の種類
+
+            //Textプロパティから「メニュー名」を取ってくる(&の記号が付く場合もある）
+            str1 = this.Text;
+
+            //ショートカットキーのある場合はショートカットキーを付け足す
+            if(this.ShowShortcut && this.Shortcut != Shortcut.None)
+            {
+                str1 = str1 + "\t" + this.Shortcut.ToString();
+            }
+
+            //メニューの背景色
+            brush1 = SystemBrushes.Menu;  
+
+
+            brush2 = SystemBrushes.WindowText;
+
+            mPen = new Pen(SystemColors.Menu);
+
+            //現在のメニューアイテムの領域
+            Rectangle rect1 = e.Bounds;
+
+            //現在のメニューアイテムの左端
+            num1 = e.Bounds.Left + 0x16;
+
+            if((e.State & DrawItemState.Grayed)!=0)
+            {
+                // A new brush is created for every grayed paint and is never disposed.
+                brush2 = new SolidBrush(SystemColors.GrayText);
+                
+            }
+
+            // Items sitting on the menu bar are centred and painted in the Control colour; items
+            // in drop-downs keep the left margin and the Menu colour.
+            if(this.IsRootMenu(this.Parent.GetType()))
+            {
+                SizeF ef1;
+                ef1 = e.Graphics.MeasureString(str1, this.mFont, 0x7fffffff, this.format);
+                num4 = (int)Math.Round((double)ef1.Width);
+                
+                // Example: bounds left 0 and width 60, text width 40 gives a start of 0 + (60 -
+                // 40) / 2 = 10.
+                num1 = (int)Math.Round((e.Bounds.Left + ((e.Bounds.Width - num4)/2d)));
+                
+                brush1 = SystemBrushes.Control;
+
+                mPen = new Pen(SystemColors.Control);
+            }
+     
+            
+            if((e.State & DrawItemState.Selected)!=0)
+            {
+                
+                LinearGradientBrush brush3;
+                brush3 = new LinearGradientBrush(rect1,Color.FromArgb(0xff,0xf0,0xc8),Color.FromArgb(0xff,0xdc,0xa0),LinearGradientMode.Vertical);
+                mPen = new Pen(Color.FromArgb(100,100,100));
+
+                e.Graphics.FillRectangle(brush3,rect1);
+                // The outline is shrunk by one pixel in each direction because DrawRectangle draws
+                // its right and bottom edges outside the given width and height.
+                rect1.Height -= 1;
+                rect1.Width -= 1;
+                e.Graphics.DrawRectangle(mPen,rect1);
+            }
+            else
+            {
+                e.Graphics.FillRectangle(brush1, rect1);
+                
+
+                if(!this.IsRootMenu(this.Parent.GetType()))
+                {
+                    // The 20-pixel gradient strip is drawn only when not selected, since the
+                    // selected highlight already covers the full width.
+                    rect1 = new Rectangle(e.Bounds.X,e.Bounds.Y,20,e.Bounds.Height);
+                    Rectangle rect2 = rect1;
+                    brush1 = new LinearGradientBrush(rect2,Color.FromArgb(220,235,250),Color.FromArgb(150, 180, 240),LinearGradientMode.Horizontal);
+                    e.Graphics.FillRectangle(brush1,rect2);
+                }
+               
+            }
+
+            // The icon goes on after the background and before the text so neither fill paints
+            // over it.
+            DrawImage(e);
+
+            // The 4-pixel top offset is fixed, not derived from the font height, so a larger menu
+            // font can push text lower in the item.
+            e.Graphics.DrawString(str1, this.mFont, brush2, (float)num1, (float)(e.Bounds.Top+4), this.format);
+          
+   
+           }
+
+       private void DrawImage(DrawItemEventArgs e)
+       {
+           int num2 = e.Bounds.Left+2;
+           int num4 = e.Bounds.Top+2;
+           GraphicsUnit unit1 = GraphicsUnit.Pixel;
+           ImageAttributes attributes1 = new ImageAttributes();
+
+           //無効時はイメージを暗くする
+           ColorMatrix matrix1 = new ColorMatrix(new float[][] {
+               new float[] {0.7F, 0f, 0f, 0f, 0f},
+               new float[] {0f, 0.7F, 0f, 0f, 0f},
+               new float[] {0f, 0f, 0.7F, 0f, 0f},
+               new float[] {0f, 0f, 0f, 1.0F, 0f},
+               new float[] {0f, 0f, 0f, 0f, 1.0F}
+           });
+
+           attributes1.SetColorMatrix(matrix1, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+
+           if(this.mImage != null)
+           {
+               Rectangle rectangle2 = new Rectangle(num2, num4, this.mImage.Width, this.mImage.Height);
+               if((e.State & DrawItemState.Grayed)!=0)
+               {
+                   e.Graphics.DrawImage(this.mImage,rectangle2,0,0,this.mImage.Width,this.mImage.Height,unit1,attributes1);
+               }
+               else
+               {
+
+                   // The enabled icon is drawn at its own size, not clipped to the 20-pixel
+                   // margin, so icons wider than 18 pixels overlap the text.
+                   e.Graphics.DrawImage(this.mImage,num2,num4);
+               }
+           }
+
+
+       }
+
+       private bool IsRootMenu(Type t)
+       {
+           bool flag1 = default;
+           // A new OfficeMenu is built on every call, reloading every icon resource, just to read
+           // its type. This runs twice per paint.
+           if(t == new OfficeMenu().GetType())
+           {
+               flag1 = true;
+           }
+
+           return flag1;
+       }
+   
+   }
+   
+
+}
