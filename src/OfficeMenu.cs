@@ -228,10 +228,12 @@ namespace OfficeMenu{
 
           //ファイルメニューの設定
           fImageMenu = new ImageMenuItem("ファイル(&F)");
+          fImageMenu.Popup += new EventHandler(Menu_Click);
           MenuItems.Add(fImageMenu);
 
           //編集メニューの設定
           fEditMenu = new ImageMenuItem("編集(&E)");
+          fEditMenu.Popup += new EventHandler(Menu_Click);
           MenuItems.Add(fEditMenu);
 
           //ファイルメニュー内設定
@@ -301,8 +303,8 @@ namespace OfficeMenu{
 
           //ユーザーが指定したメニューによって、処理を呼び出す
           switch(strMenuText){
-             // The top-level File and Edit items are built without a handler, so these two cases
-             // are never reached through Menu_Click as built.
+             // The top-level File and Edit items reach these two cases through their Popup event,
+             // raised when the menu is opened.
              case "ファイル(&F)":
                  if(File_ClickEvent != null)
                  {

@@ -52,6 +52,18 @@ namespace OfficeMenu.Tests
 		}
 
 		[Test]
+		public void OpeningATopLevelMenuRaisesItsOwnEventOnly()
+		{
+			OfficeMenu menu = new OfficeMenu();
+			List<string> raised = Subscribe(menu);
+			Call(menu.MenuItems[0], "OnPopup", EventArgs.Empty);
+			Assert.AreEqual(new[] { "File_Click" }, raised);
+			raised.Clear();
+			Call(menu.MenuItems[1], "OnPopup", EventArgs.Empty);
+			Assert.AreEqual(new[] { "Edit_Click" }, raised);
+		}
+
+		[Test]
 		public void ImageMenuItemPaintsMarginIconHighlightAndGrayedState()
 		{
 			OfficeMenu menu = new OfficeMenu();
