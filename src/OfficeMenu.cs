@@ -489,6 +489,9 @@ namespace OfficeMenu{
          this.format.SetTabStops(this.sinOffset, this.sinDat);
          this.format.HotkeyPrefix = HotkeyPrefix.Show;
          this.OwnerDraw = true;
+         // Mono asks an owner-drawn item for its size only when it has a MeasureItem handler;
+         // without one, OnMeasureItem is never called there.
+         this.MeasureItem += delegate { };
      }
 
       protected override void OnMeasureItem(MeasureItemEventArgs e)
@@ -507,11 +510,11 @@ namespace OfficeMenu{
 
             e.ItemHeight = SystemInformation.MenuHeight;
             
-            // Int32.MaxValue as layout width means no wrapping. The width covers only the text,
-            // not the 22-pixel icon margin added when drawing, so long entries can run close to
-            // the right edge.
+            // Int32.MaxValue as layout width means no wrapping. The width covers the text and the
+            // 22-pixel icon margin that OnDrawItem leaves before it; on the menu bar, where the
+            // text is centred, the margin simply pads it.
             num2 = (int)Math.Round((double)e.Graphics.MeasureString(str1, this.mFont, 0x7fffffff, this.format).Width);
-            e.ItemWidth = num2;
+            e.ItemWidth = num2 + 0x16;
       }
 
      protected override void OnDrawItem(System.Windows.Forms.DrawItemEventArgs e)

@@ -110,6 +110,22 @@ namespace OfficeMenu.Tests
 			Assert.Less(Darkest(onBar, 200), 100, "title");
 		}
 
+		[Test]
+		public void DrawnTextAndShortcutEndInsideTheMeasuredWidth()
+		{
+			MenuItem item = new OfficeMenu().MenuItems[1].MenuItems[0];
+			int width = MeasuredWidth(item);
+			Bitmap bitmap = Draw(item, DrawItemState.None, width);
+			// 測った幅は丸めてあるので、その端数にかかる文字の薄いにじみだけは許す
+			for (int x = width; x < bitmap.Width; x++)
+			{
+				for (int y = 0; y < bitmap.Height; y++)
+				{
+					Assert.Less(bitmap.GetPixel(x, y).A, 0x20, "drawn at x = " + x);
+				}
+			}
+		}
+
 		private static string[] Describe(Menu.MenuItemCollection items)
 		{
 			List<string> texts = new List<string>();
