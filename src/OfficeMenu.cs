@@ -553,7 +553,7 @@ namespace OfficeMenu{
 
             if((e.State & DrawItemState.Grayed)!=0)
             {
-                // A new brush is created for every grayed paint and is never disposed.
+                // A grayed paint gets its own brush, disposed once the text is drawn.
                 brush2 = new SolidBrush(SystemColors.GrayText);
                 
             }
@@ -572,6 +572,7 @@ namespace OfficeMenu{
                 
                 brush1 = SystemBrushes.Control;
 
+                mPen.Dispose();
                 mPen = new Pen(SystemColors.Control);
             }
      
@@ -581,9 +582,11 @@ namespace OfficeMenu{
                 
                 LinearGradientBrush brush3;
                 brush3 = new LinearGradientBrush(rect1,Color.FromArgb(0xff,0xf0,0xc8),Color.FromArgb(0xff,0xdc,0xa0),LinearGradientMode.Vertical);
+                mPen.Dispose();
                 mPen = new Pen(Color.FromArgb(100,100,100));
 
                 e.Graphics.FillRectangle(brush3,rect1);
+                brush3.Dispose();
                 // The outline is shrunk by one pixel in each direction because DrawRectangle draws
                 // its right and bottom edges outside the given width and height.
                 rect1.Height -= 1;
@@ -603,6 +606,7 @@ namespace OfficeMenu{
                     Rectangle rect2 = rect1;
                     brush1 = new LinearGradientBrush(rect2,Color.FromArgb(220,235,250),Color.FromArgb(150, 180, 240),LinearGradientMode.Horizontal);
                     e.Graphics.FillRectangle(brush1,rect2);
+                    brush1.Dispose();
                 }
                
             }
@@ -614,6 +618,11 @@ namespace OfficeMenu{
             // The 4-pixel top offset is fixed, not derived from the font height, so a larger menu
             // font can push text lower in the item.
             e.Graphics.DrawString(str1, this.mFont, brush2, (float)num1, (float)(e.Bounds.Top+4), this.format);
+            mPen.Dispose();
+            if((e.State & DrawItemState.Grayed)!=0)
+            {
+                brush2.Dispose();
+            }
           
    
            }
@@ -651,6 +660,7 @@ namespace OfficeMenu{
                    e.Graphics.DrawImage(this.mImage,num2,num4);
                }
            }
+           attributes1.Dispose();
 
 
        }
@@ -658,9 +668,9 @@ namespace OfficeMenu{
        private bool IsRootMenu(Type t)
        {
            bool flag1 = default;
-           // A new OfficeMenu is built on every call, reloading every icon resource, just to read
-           // its type. This runs twice per paint.
-           if(t == new OfficeMenu().GetType())
+           // This runs twice per paint, so the type is compared without building a new OfficeMenu,
+           // whose icons and items would never be disposed.
+           if(t == typeof(OfficeMenu))
            {
                flag1 = true;
            }
