@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Resources;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.VisualBasic;
 using System;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -310,84 +309,84 @@ namespace OfficeMenu{
                  {
                      // A null check before invoking avoids a NullReferenceException when no one
                      // has subscribed; with no subscriber the click simply does nothing.
-                     File_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     File_ClickEvent(sender, e);
                  }
                  break;
 
              case "新規作成(&N)":
                  if(FileNew_ClickEvent != null)
                  {
-                     FileNew_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     FileNew_ClickEvent(sender, e);
                  }
                  break;
 
              case "開く(&O)...":
                  if(FileOpen_ClickEvent != null)
                  {
-                     FileOpen_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     FileOpen_ClickEvent(sender, e);
                  }
                  break;
 
              case "閉じる(&C)":
                  if(FileClose_ClickEvent != null)
                  {
-                     FileClose_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     FileClose_ClickEvent(sender, e);
                  }
                  break;
 
              case "上書き保存(&S)...":
                  if(FileOverSave_ClickEvent != null)
                  {
-                     FileOverSave_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     FileOverSave_ClickEvent(sender, e);
                  }
                  break;
 
              case "名前を付けて保存(&A)...":
                  if(FileSave_ClickEvent != null)
                  {
-                     FileSave_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     FileSave_ClickEvent(sender, e);
                  }
                  break;
 
              case "終了(&X)":
                  if(FileQuit_ClickEvent != null)
                  {
-                     FileQuit_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     FileQuit_ClickEvent(sender, e);
                  }
                  break;
 
              case "編集(&E)":
                  if(Edit_ClickEvent != null)
                  {
-                     Edit_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     Edit_ClickEvent(sender, e);
                  }
                  break;
 
              case "切り取り(&T)":
                  if(EditCut_ClickEvent != null)
                  {
-                     EditCut_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     EditCut_ClickEvent(sender, e);
                  }
                  break;
 
              case "コピー(&C)":
                  if(EditCopy_ClickEvent != null)
                  {
-                     EditCopy_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     EditCopy_ClickEvent(sender, e);
                  }
                  break;
 
              case "貼り付け(&P)":
                  if(EditPaste_ClickEvent != null)
                  {
-                     EditPaste_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     EditPaste_ClickEvent(sender, e);
                  }
                  break;
 
              case "削除(&D)":
                  if(EditDelete_ClickEvent != null)
                  {
-                     EditDelete_ClickEvent(RuntimeHelpers.GetObjectValue(sender), e);
+                     EditDelete_ClickEvent(sender, e);
                  }
                  break;
           }
