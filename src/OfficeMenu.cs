@@ -418,9 +418,7 @@ namespace OfficeMenu{
             // shortcut text is placed 100 units past the start of the label, so labels longer than
             // that push the shortcut further right.
             this.sinOffset = 100.0F;
-            float[] fArray1 = new float[1];
-            fArray1[0] = 0f;
-            this.sinDat = fArray1;
+            this.sinDat = new float[] {0f};
             this.format = new StringFormat();
             this.mFont = SystemInformation.MenuFont;
 
@@ -430,9 +428,7 @@ namespace OfficeMenu{
         public ImageMenuItem(string Text) : base(Text)
         {
             this.sinOffset = 100.0F;
-            float[] fArray1 = new float[1];
-            fArray1[0] = 0f;
-            this.sinDat = fArray1;
+            this.sinDat = new float[] {0f};
             this.format = new StringFormat();
             this.mFont = SystemInformation.MenuFont;
     
@@ -448,9 +444,7 @@ namespace OfficeMenu{
         public ImageMenuItem(string Text,EventHandler EventHandler) : base(Text,EventHandler)
         {
             this.sinOffset = 100.0F;
-            float[] fArray1 = new float[1];
-            fArray1[0] = 0f;
-            this.sinDat = fArray1;
+            this.sinDat = new float[] {0f};
             this.format = new StringFormat();
             this.mFont = SystemInformation.MenuFont;
             this.SetFormat();
@@ -459,9 +453,7 @@ namespace OfficeMenu{
         public ImageMenuItem(string Text, EventHandler EventHandler,Shortcut ShortCut) : base(Text, EventHandler, ShortCut)
         {
             this.sinOffset = 100.0F;
-            float[] fArray1 = new float[1];
-            fArray1[0] = 0f;
-            this.sinDat = fArray1;
+            this.sinDat = new float[] {0f};
             this.format = new StringFormat();
             this.mFont = SystemInformation.MenuFont;
 
@@ -471,9 +463,7 @@ namespace OfficeMenu{
         public ImageMenuItem(string Text, EventHandler EventHandler, Shortcut ShortCut, Image Image) : base(Text,EventHandler,ShortCut)
         {
             this.sinOffset = 100.0F;
-            float[] fArray1 = new float[1];
-            fArray1[0] = 0f;
-            this.sinDat = fArray1;
+            this.sinDat = new float[] {0f};
             this.format = new StringFormat();
             this.mFont = SystemInformation.MenuFont;
             
