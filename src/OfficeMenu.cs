@@ -414,7 +414,7 @@ namespace OfficeMenu{
 
         public ImageMenuItem()
         {
-            // With no shortcut text, the tab stop at 100 has nothing after it to align. In the
+            // With no shortcut text, the tab stop at 100 has nothing after it to align. Otherwise the
             // shortcut text is placed 100 units past the start of the label, so labels longer than
             // that push the shortcut further right.
             this.sinOffset = 100.0F;
