@@ -493,7 +493,7 @@ namespace OfficeMenu{
 
             // This mirrors the text built in OnDrawItem; the two must stay identical or the
             // measured width will not match what is drawn.
-            if(this.ShowShortcut & !(this.Shortcut == Shortcut.None)){
+            if(this.ShowShortcut && this.Shortcut != Shortcut.None){
                 str1 = str1 + "\t" + this.Shortcut.ToString();
             }
 
@@ -502,7 +502,7 @@ namespace OfficeMenu{
             // Int32.MaxValue as layout width means no wrapping. The width covers the text and the
             // 22-pixel icon margin that OnDrawItem leaves before it; on the menu bar, where the
             // text is centred, the margin simply pads it.
-            num2 = (int)Math.Round((double)e.Graphics.MeasureString(str1, this.mFont, 0x7fffffff, this.format).Width);
+            num2 = (int)Math.Round(e.Graphics.MeasureString(str1, this.mFont, int.MaxValue, this.format).Width);
             e.ItemWidth = num2 + 0x16;
       }
 
@@ -551,9 +551,7 @@ namespace OfficeMenu{
             // in drop-downs keep the left margin and the Menu colour.
             if(this.IsRootMenu(this.Parent.GetType()))
             {
-                SizeF ef1;
-                ef1 = e.Graphics.MeasureString(str1, this.mFont, 0x7fffffff, this.format);
-                num4 = (int)Math.Round((double)ef1.Width);
+                num4 = (int)Math.Round(e.Graphics.MeasureString(str1, this.mFont, int.MaxValue, this.format).Width);
                 
                 // Example: bounds left 0 and width 60, text width 40 gives a start of 0 + (60 -
                 // 40) / 2 = 10.
@@ -591,8 +589,7 @@ namespace OfficeMenu{
                 {
                     // The 20-pixel gradient strip is drawn only when not selected, since the
                     // selected highlight already covers the full width.
-                    rect1 = new Rectangle(e.Bounds.X,e.Bounds.Y,20,e.Bounds.Height);
-                    Rectangle rect2 = rect1;
+                    Rectangle rect2 = new Rectangle(e.Bounds.X,e.Bounds.Y,20,e.Bounds.Height);
                     brush1 = new LinearGradientBrush(rect2,Color.FromArgb(220,235,250),Color.FromArgb(150, 180, 240),LinearGradientMode.Horizontal);
                     e.Graphics.FillRectangle(brush1,rect2);
                     brush1.Dispose();
@@ -606,7 +603,7 @@ namespace OfficeMenu{
 
             // The 4-pixel top offset is fixed, not derived from the font height, so a larger menu
             // font can push text lower in the item.
-            e.Graphics.DrawString(str1, this.mFont, brush2, (float)num1, (float)(e.Bounds.Top+4), this.format);
+            e.Graphics.DrawString(str1, this.mFont, brush2, num1, e.Bounds.Top+4, this.format);
             mPen.Dispose();
             if((e.State & DrawItemState.Grayed)!=0)
             {
@@ -620,7 +617,6 @@ namespace OfficeMenu{
        {
            int num2 = e.Bounds.Left+2;
            int num4 = e.Bounds.Top+2;
-           GraphicsUnit unit1 = GraphicsUnit.Pixel;
            ImageAttributes attributes1 = new ImageAttributes();
 
            //無効時はイメージを暗くする
@@ -639,7 +635,7 @@ namespace OfficeMenu{
                Rectangle rectangle2 = new Rectangle(num2, num4, this.mImage.Width, this.mImage.Height);
                if((e.State & DrawItemState.Grayed)!=0)
                {
-                   e.Graphics.DrawImage(this.mImage,rectangle2,0,0,this.mImage.Width,this.mImage.Height,unit1,attributes1);
+                   e.Graphics.DrawImage(this.mImage,rectangle2,0,0,this.mImage.Width,this.mImage.Height,GraphicsUnit.Pixel,attributes1);
                }
                else
                {
@@ -656,15 +652,9 @@ namespace OfficeMenu{
 
        private bool IsRootMenu(Type t)
        {
-           bool flag1 = default;
            // This runs twice per paint, so the type is compared without building a new OfficeMenu,
            // whose icons and items would never be disposed.
-           if(t == typeof(OfficeMenu))
-           {
-               flag1 = true;
-           }
-
-           return flag1;
+           return t == typeof(OfficeMenu);
        }
    
    }
