@@ -486,15 +486,15 @@ namespace OfficeMenu{
       protected override void OnMeasureItem(MeasureItemEventArgs e)
       {
           base.OnMeasureItem(e);
-            int num2;
-            string str1;
+            int textWidth;
+            string menuText;
             
-            str1 = this.Text;
+            menuText = this.Text;
 
             // This mirrors the text built in OnDrawItem; the two must stay identical or the
             // measured width will not match what is drawn.
             if(this.ShowShortcut && this.Shortcut != Shortcut.None){
-                str1 = str1 + "\t" + this.Shortcut.ToString();
+                menuText = menuText + "\t" + this.Shortcut.ToString();
             }
 
             e.ItemHeight = SystemInformation.MenuHeight;
@@ -502,48 +502,48 @@ namespace OfficeMenu{
             // Int32.MaxValue as layout width means no wrapping. The width covers the text and the
             // 22-pixel icon margin that OnDrawItem leaves before it; on the menu bar, where the
             // text is centred, the margin simply pads it.
-            num2 = (int)Math.Round(e.Graphics.MeasureString(str1, this.mFont, int.MaxValue, this.format).Width);
-            e.ItemWidth = num2 + 0x16;
+            textWidth = (int)Math.Round(e.Graphics.MeasureString(menuText, this.mFont, int.MaxValue, this.format).Width);
+            e.ItemWidth = textWidth + 0x16;
       }
 
      protected override void OnDrawItem(System.Windows.Forms.DrawItemEventArgs e)
      {
          base.OnDrawItem(e);
          
-            Brush brush1;                       //メニューの背景色
-            Brush brush2;                       //メニュー文字色
-            int num1;                           //文字の左端(メニューの左端位置)
-            string str1;                        //メニュー名
-            int num4;                           //文字数による数値
+            Brush backBrush;                    //メニューの背景色
+            Brush textBrush;                    //メニュー文字色
+            int textLeft;                       //文字の左端(メニューの左端位置)
+            string menuText;                    //メニュー名
+            int textWidth;                      //文字数による数値
             Pen mPen;                           //線の種類
 
             //Textプロパティから「メニュー名」を取ってくる(&の記号が付く場合もある）
-            str1 = this.Text;
+            menuText = this.Text;
 
             //ショートカットキーのある場合はショートカットキーを付け足す
             if(this.ShowShortcut && this.Shortcut != Shortcut.None)
             {
-                str1 = str1 + "\t" + this.Shortcut.ToString();
+                menuText = menuText + "\t" + this.Shortcut.ToString();
             }
 
             //メニューの背景色
-            brush1 = SystemBrushes.Menu;  
+            backBrush = SystemBrushes.Menu;  
 
 
-            brush2 = SystemBrushes.WindowText;
+            textBrush = SystemBrushes.WindowText;
 
             mPen = new Pen(SystemColors.Menu);
 
             //現在のメニューアイテムの領域
-            Rectangle rect1 = e.Bounds;
+            Rectangle itemRect = e.Bounds;
 
             //現在のメニューアイテムの左端
-            num1 = e.Bounds.Left + 0x16;
+            textLeft = e.Bounds.Left + 0x16;
 
             if((e.State & DrawItemState.Grayed)!=0)
             {
                 // A grayed paint gets its own brush, disposed once the text is drawn.
-                brush2 = new SolidBrush(SystemColors.GrayText);
+                textBrush = new SolidBrush(SystemColors.GrayText);
                 
             }
 
@@ -551,13 +551,13 @@ namespace OfficeMenu{
             // in drop-downs keep the left margin and the Menu colour.
             if(this.IsRootMenu(this.Parent.GetType()))
             {
-                num4 = (int)Math.Round(e.Graphics.MeasureString(str1, this.mFont, int.MaxValue, this.format).Width);
+                textWidth = (int)Math.Round(e.Graphics.MeasureString(menuText, this.mFont, int.MaxValue, this.format).Width);
                 
                 // Example: bounds left 0 and width 60, text width 40 gives a start of 0 + (60 -
                 // 40) / 2 = 10.
-                num1 = (int)Math.Round((e.Bounds.Left + ((e.Bounds.Width - num4)/2d)));
+                textLeft = (int)Math.Round((e.Bounds.Left + ((e.Bounds.Width - textWidth)/2d)));
                 
-                brush1 = SystemBrushes.Control;
+                backBrush = SystemBrushes.Control;
 
                 mPen.Dispose();
                 mPen = new Pen(SystemColors.Control);
@@ -567,32 +567,32 @@ namespace OfficeMenu{
             if((e.State & DrawItemState.Selected)!=0)
             {
                 
-                LinearGradientBrush brush3;
-                brush3 = new LinearGradientBrush(rect1,Color.FromArgb(0xff,0xf0,0xc8),Color.FromArgb(0xff,0xdc,0xa0),LinearGradientMode.Vertical);
+                LinearGradientBrush highlightBrush;
+                highlightBrush = new LinearGradientBrush(itemRect,Color.FromArgb(0xff,0xf0,0xc8),Color.FromArgb(0xff,0xdc,0xa0),LinearGradientMode.Vertical);
                 mPen.Dispose();
                 mPen = new Pen(Color.FromArgb(100,100,100));
 
-                e.Graphics.FillRectangle(brush3,rect1);
-                brush3.Dispose();
+                e.Graphics.FillRectangle(highlightBrush,itemRect);
+                highlightBrush.Dispose();
                 // The outline is shrunk by one pixel in each direction because DrawRectangle draws
                 // its right and bottom edges outside the given width and height.
-                rect1.Height -= 1;
-                rect1.Width -= 1;
-                e.Graphics.DrawRectangle(mPen,rect1);
+                itemRect.Height -= 1;
+                itemRect.Width -= 1;
+                e.Graphics.DrawRectangle(mPen,itemRect);
             }
             else
             {
-                e.Graphics.FillRectangle(brush1, rect1);
+                e.Graphics.FillRectangle(backBrush, itemRect);
                 
 
                 if(!this.IsRootMenu(this.Parent.GetType()))
                 {
                     // The 20-pixel gradient strip is drawn only when not selected, since the
                     // selected highlight already covers the full width.
-                    Rectangle rect2 = new Rectangle(e.Bounds.X,e.Bounds.Y,20,e.Bounds.Height);
-                    brush1 = new LinearGradientBrush(rect2,Color.FromArgb(220,235,250),Color.FromArgb(150, 180, 240),LinearGradientMode.Horizontal);
-                    e.Graphics.FillRectangle(brush1,rect2);
-                    brush1.Dispose();
+                    Rectangle marginRect = new Rectangle(e.Bounds.X,e.Bounds.Y,20,e.Bounds.Height);
+                    backBrush = new LinearGradientBrush(marginRect,Color.FromArgb(220,235,250),Color.FromArgb(150, 180, 240),LinearGradientMode.Horizontal);
+                    e.Graphics.FillRectangle(backBrush,marginRect);
+                    backBrush.Dispose();
                 }
                
             }
@@ -603,11 +603,11 @@ namespace OfficeMenu{
 
             // The 4-pixel top offset is fixed, not derived from the font height, so a larger menu
             // font can push text lower in the item.
-            e.Graphics.DrawString(str1, this.mFont, brush2, num1, e.Bounds.Top+4, this.format);
+            e.Graphics.DrawString(menuText, this.mFont, textBrush, textLeft, e.Bounds.Top+4, this.format);
             mPen.Dispose();
             if((e.State & DrawItemState.Grayed)!=0)
             {
-                brush2.Dispose();
+                textBrush.Dispose();
             }
           
    
@@ -615,12 +615,12 @@ namespace OfficeMenu{
 
        private void DrawImage(DrawItemEventArgs e)
        {
-           int num2 = e.Bounds.Left+2;
-           int num4 = e.Bounds.Top+2;
-           ImageAttributes attributes1 = new ImageAttributes();
+           int imageLeft = e.Bounds.Left+2;
+           int imageTop = e.Bounds.Top+2;
+           ImageAttributes grayedAttributes = new ImageAttributes();
 
            //無効時はイメージを暗くする
-           ColorMatrix matrix1 = new ColorMatrix(new float[][] {
+           ColorMatrix grayedMatrix = new ColorMatrix(new float[][] {
                new float[] {0.7F, 0f, 0f, 0f, 0f},
                new float[] {0f, 0.7F, 0f, 0f, 0f},
                new float[] {0f, 0f, 0.7F, 0f, 0f},
@@ -628,24 +628,24 @@ namespace OfficeMenu{
                new float[] {0f, 0f, 0f, 0f, 1.0F}
            });
 
-           attributes1.SetColorMatrix(matrix1, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+           grayedAttributes.SetColorMatrix(grayedMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
            if(this.mImage != null)
            {
-               Rectangle rectangle2 = new Rectangle(num2, num4, this.mImage.Width, this.mImage.Height);
+               Rectangle imageRect = new Rectangle(imageLeft, imageTop, this.mImage.Width, this.mImage.Height);
                if((e.State & DrawItemState.Grayed)!=0)
                {
-                   e.Graphics.DrawImage(this.mImage,rectangle2,0,0,this.mImage.Width,this.mImage.Height,GraphicsUnit.Pixel,attributes1);
+                   e.Graphics.DrawImage(this.mImage,imageRect,0,0,this.mImage.Width,this.mImage.Height,GraphicsUnit.Pixel,grayedAttributes);
                }
                else
                {
 
                    // The enabled icon is drawn at its own size, not clipped to the 20-pixel
                    // margin, so icons wider than 18 pixels overlap the text.
-                   e.Graphics.DrawImage(this.mImage,num2,num4);
+                   e.Graphics.DrawImage(this.mImage,imageLeft,imageTop);
                }
            }
-           attributes1.Dispose();
+           grayedAttributes.Dispose();
 
 
        }
