@@ -219,16 +219,16 @@ namespace OfficeMenu{
         private void SetInitialMenuItem()
        {
           
-          ImageMenuItem fImageMenu, fEditMenu;
+          ImageMenuItem fFileMenu, fEditMenu;
           Icon fIcon;
 
           // イメージリソースマネージャのコンストラクタ
           ResourceManager fImg = new ResourceManager("OfficeMenu.Image",this.GetType().Assembly);  
 
           //ファイルメニューの設定
-          fImageMenu = new ImageMenuItem("ファイル(&F)");
-          fImageMenu.Popup += new EventHandler(Menu_Click);
-          MenuItems.Add(fImageMenu);
+          fFileMenu = new ImageMenuItem("ファイル(&F)");
+          fFileMenu.Popup += new EventHandler(Menu_Click);
+          MenuItems.Add(fFileMenu);
 
           //編集メニューの設定
           fEditMenu = new ImageMenuItem("編集(&E)");
@@ -242,31 +242,31 @@ namespace OfficeMenu{
           // GetObject returns null when the resource name is missing, and ToBitmap would then
           // throw a NullReferenceException, so every named icon must exist in the OfficeMenu.Image
           // resources.
-          fImageMenu.MenuItems.Add(new ImageMenuItem("新規作成(&N)",new EventHandler(Menu_Click),Shortcut.CtrlN,fIcon.ToBitmap()));  //最初のアクセスキーが&Nとなる
+          fFileMenu.MenuItems.Add(new ImageMenuItem("新規作成(&N)",new EventHandler(Menu_Click),Shortcut.CtrlN,fIcon.ToBitmap()));  //最初のアクセスキーが&Nとなる
           
           //開く
           fIcon = ((Icon)fImg.GetObject("Open"));
-          fImageMenu.MenuItems.Add(new ImageMenuItem("開く(&O)...",new EventHandler(Menu_Click),Shortcut.CtrlO,fIcon.ToBitmap()));
+          fFileMenu.MenuItems.Add(new ImageMenuItem("開く(&O)...",new EventHandler(Menu_Click),Shortcut.CtrlO,fIcon.ToBitmap()));
           
           //閉じる
-          fImageMenu.MenuItems.Add(new ImageMenuItem("閉じる(&C)",new EventHandler(Menu_Click)));
+          fFileMenu.MenuItems.Add(new ImageMenuItem("閉じる(&C)",new EventHandler(Menu_Click)));
 
           //「-」線
-          fImageMenu.MenuItems.Add(new ImageMenuItem("-"));
+          fFileMenu.MenuItems.Add(new ImageMenuItem("-"));
 
           //上書き保存
           fIcon = ((Icon)fImg.GetObject("Save"));
-          fImageMenu.MenuItems.Add(new ImageMenuItem("上書き保存(&S)...",new EventHandler(Menu_Click),Shortcut.CtrlS,fIcon.ToBitmap()));
+          fFileMenu.MenuItems.Add(new ImageMenuItem("上書き保存(&S)...",new EventHandler(Menu_Click),Shortcut.CtrlS,fIcon.ToBitmap()));
            
           //名前を付けて保存
-          fImageMenu.MenuItems.Add(new ImageMenuItem("名前を付けて保存(&A)...",new EventHandler(Menu_Click)));
+          fFileMenu.MenuItems.Add(new ImageMenuItem("名前を付けて保存(&A)...",new EventHandler(Menu_Click)));
 
           //「-」
-          fImageMenu.MenuItems.Add(new ImageMenuItem("-"));
+          fFileMenu.MenuItems.Add(new ImageMenuItem("-"));
 
 
           //終了
-          fImageMenu.MenuItems.Add(new ImageMenuItem("終了(&X)",new EventHandler(Menu_Click)));
+          fFileMenu.MenuItems.Add(new ImageMenuItem("終了(&X)",new EventHandler(Menu_Click)));
          
           //編集メニュー内
           
